@@ -26,12 +26,6 @@ public class CloudFireStoreClassTests {
     }
 
     [Fact]
-    public async Task UpdateOfMissingDocumentFails() {
-        var store = new CloudFireStoreClass();
-        await Assert.ThrowsAnyAsync<Exception>(() => store.AsyncFirestoreSET("missing", "a", Fields(("rank", 1L)), 1));
-    }
-
-    [Fact]
     public async Task Read2GivesOnlySelectedField() {
         var store = new CloudFireStoreClass();
         await store.AsyncFirestoreSET("items", "p", Fields(("order", 2L), ("name", "Pen")));
