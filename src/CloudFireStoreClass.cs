@@ -72,9 +72,12 @@ public class CloudFireStoreClass {
     /// <param name="nameCollection">컬랙션 명</param>
     /// <returns></returns>
     public async Task<Dictionary<string, object>> AsyncFirestoreRead(string nameCollection, string nameOrder = "") {
-        // The order field defaults to an empty string and is passed to OrderBy as is, so callers
-        // should supply a field name.
-        var query = FirestoreDb.Create(ProjectId).Collection(nameCollection).OrderBy(nameOrder);
+        // The order field defaults to an empty string, which Firestore rejects as a field path, so
+        // an empty one leaves the documents in the service's own order.
+        Query query = FirestoreDb.Create(ProjectId).Collection(nameCollection);
+        if (nameOrder != "") {
+            query = query.OrderBy(nameOrder);
+        }
         var res = await query.GetSnapshotAsync();
         Dictionary<string, object> _result = new Dictionary<string, object>();
         foreach (var doc in res.Documents) {
@@ -90,8 +93,14 @@ public class CloudFireStoreClass {
     public async Task<Dictionary<string, object>> AsyncFirestoreRead2 (
         string nameCollection, string nameSelect = "", string nameOrder = "") {
         // Only the selected field is returned in each document's dictionary; ordering is applied
-        // after the projection.
-        var query = FirestoreDb.Create(ProjectId).Collection(nameCollection).Select(nameSelect).OrderBy(nameOrder);
+        // after the projection. An empty select or order field, the default, is left out.
+        Query query = FirestoreDb.Create(ProjectId).Collection(nameCollection);
+        if (nameSelect != "") {
+            query = query.Select(nameSelect);
+        }
+        if (nameOrder != "") {
+            query = query.OrderBy(nameOrder);
+        }
         var res = await query.GetSnapshotAsync();
         Dictionary<string, object> _result = new Dictionary<string, object>();
         foreach (var doc in res.Documents) {

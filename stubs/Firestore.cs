@@ -37,20 +37,28 @@ public class Query {
     }
 
     public Query OrderBy(string field) {
-        return new Query(documents, field, selectField);
+        return new Query(documents, CheckFieldPath(field), selectField);
     }
 
     public Query Select(string field) {
-        return new Query(documents, orderField, field);
+        return new Query(documents, orderField, CheckFieldPath(field));
+    }
+
+    // As in Firestore, an empty field path is rejected.
+    private static string CheckFieldPath(string field) {
+        if (string.IsNullOrEmpty(field)) {
+            throw new ArgumentException("A field path must not be empty.", nameof(field));
+        }
+        return field;
     }
 
     public Task<QuerySnapshot> GetSnapshotAsync() {
-        IEnumerable<KeyValuePair<string, Dictionary<string, object>>> found = documents.ToArray();
+        // As in Firestore, documents come in order of their ids unless a field orders them, and then
+        // those without that field are left out and ties go by id.
+        IEnumerable<KeyValuePair<string, Dictionary<string, object>>> found = documents.OrderBy(d => d.Key, StringComparer.Ordinal);
         if (orderField != null) {
-            // As in Firestore, documents without the order field are left out, and ties go by id.
             found = found.Where(d => d.Value.ContainsKey(orderField))
-                .OrderBy(d => d.Value[orderField], Comparer<object>.Create(CompareValues))
-                .ThenBy(d => d.Key, StringComparer.Ordinal);
+                .OrderBy(d => d.Value[orderField], Comparer<object>.Create(CompareValues));
         }
         var snapshots = found.Select(d => new DocumentSnapshot(d.Key, selectField == null ? d.Value
             : d.Value.Where(f => f.Key == selectField).ToDictionary(f => f.Key, f => f.Value))).ToList();

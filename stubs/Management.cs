@@ -2,9 +2,10 @@
 // It holds only what DriveGuid calls, and answers the Win32_Volume query with the volumes listed
 // in the text file that the environment variable WMI_WIN32_VOLUME names: one volume a line, its
 // DeviceID, a tab, then its DriveLetter (empty for a volume with no letter). No variable, no volumes.
+// Nothing here holds anything to release, so each Dispose does nothing.
 namespace System.Management;
 
-public class ManagementObjectSearcher
+public class ManagementObjectSearcher : IDisposable
 {
     private readonly string query;
 
@@ -13,9 +14,9 @@ public class ManagementObjectSearcher
         this.query = query;
     }
 
-    public List<ManagementObject> Get()
+    public ManagementObjectCollection Get()
     {
-        List<ManagementObject> list = new List<ManagementObject>();
+        ManagementObjectCollection list = new ManagementObjectCollection();
         string file = Environment.GetEnvironmentVariable("WMI_WIN32_VOLUME");
         if (string.IsNullOrEmpty(file) || !query.Contains("Win32_Volume", StringComparison.OrdinalIgnoreCase))
             return list;
@@ -28,9 +29,20 @@ public class ManagementObjectSearcher
         }
         return list;
     }
+
+    public void Dispose()
+    {
+    }
 }
 
-public class ManagementObject
+public class ManagementObjectCollection : List<ManagementObject>, IDisposable
+{
+    public void Dispose()
+    {
+    }
+}
+
+public class ManagementObject : IDisposable
 {
     private readonly Dictionary<string, object> properties;
 
@@ -40,4 +52,8 @@ public class ManagementObject
     }
 
     public object this[string propertyName] => properties[propertyName];
+
+    public void Dispose()
+    {
+    }
 }

@@ -13,6 +13,7 @@ public class CloudFireStoreClassTests {
         var read = await store.AsyncFirestoreRead("users", "rank");
         Assert.Equal(new[] { "a", "b" }, read.Keys);
         Assert.Equal(Fields(("rank", 1L), ("name", "Al")), read["a"]);
+        Assert.Equal(new[] { "a", "b", "x" }, (await store.AsyncFirestoreRead("users")).Keys);
 
         await store.AsyncFirestoreSET("users", "a", Fields(("rank", 3L)), 1);
         await store.AsyncFirestoreSET("users", "b", Fields(("rank", 9L)), 2);
@@ -34,6 +35,13 @@ public class CloudFireStoreClassTests {
         var read = await store.AsyncFirestoreRead2("items", "name", "order");
         Assert.Equal(new[] { "q", "p" }, read.Keys);
         Assert.Equal(Fields(("name", "Cup")), read["q"]);
+
+        // With the default empty select or order field, nothing is left out or ordered.
+        read = await store.AsyncFirestoreRead2("items", "name");
+        Assert.Equal(Fields(("name", "Pen")), read["p"]);
+        read = await store.AsyncFirestoreRead2("items", nameOrder: "order");
+        Assert.Equal(new[] { "q", "p" }, read.Keys);
+        Assert.Equal(Fields(("order", 1L), ("name", "Cup")), read["q"]);
     }
 
     [Fact]

@@ -13,8 +13,11 @@ internal class DriveGuid
     {
         List<string> list = new List<string>();
         // Only volumes with a drive letter are considered; unmounted volumes are skipped.
-        foreach (ManagementObject queryObj in new ManagementObjectSearcher("Select * from Win32_Volume").Get())
+        using ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_Volume");
+        using ManagementObjectCollection volumes = searcher.Get();
+        foreach (ManagementObject queryObj in volumes)
         {
+            using ManagementObject volume = queryObj;
             string DeviceID = "";
             string DriveLetter = "";
             string GUID = "";
