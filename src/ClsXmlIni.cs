@@ -46,9 +46,7 @@ public class ClsXmlIni
     ///<param name="strDefault">값이 없을시 대입되는 기본 값</param>
     public string GetProfileString(string strAppName, string strKeyName, string strDefault)
     {
-        string strResult = null;
-
-        strResult = strDefault;
+        string strResult = strDefault;
 
         try
         {
